@@ -4,6 +4,7 @@ using FenreNix.Infrastructure;
 using FenreNix.Infrastructure.Logging;
 using System;
 using System.Threading;
+using ILogger = FenreNix.Common.ILogger;
 
 namespace FenreNix
 {

@@ -20,4 +20,11 @@ namespace FenreNix.Infrastructure.Logging
         void Trace(string message);
         void Trace(Exception exception, string message);
     }
+
+    /// <summary>
+    /// The leveled logger for a named type.
+    /// </summary>
+    public interface ILogger<T> : ILogger
+    {
+    }
 }

@@ -138,7 +138,7 @@ namespace Infrastructure.Softone.Presentation
             }
             catch (global::Softone.Interop.S1Exception ex)
             {
-                CustomMessage.ShowMessage(CustomMessage.GetExceptionMessage(ex) ?? "", "eFactura", buttons: MessageBoxButtons.OK, icon: MessageBoxIcon.Hand);
+                CustomMessage.ShowMessage(CustomMessage.GetExceptionMessage(ex) ?? "", "eFactura", messageBoxButtons: MessageBoxButtons.OK, messageBoxIcon: MessageBoxIcon.Hand);
             }
             return false;
         }
