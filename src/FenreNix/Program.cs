@@ -4,6 +4,8 @@ using FenreNix.Infrastructure;
 using FenreNix.Infrastructure.Logging;
 using System;
 using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using ILogger = FenreNix.Common.ILogger;
 
 namespace FenreNix
@@ -52,8 +54,12 @@ namespace FenreNix
                 string sParm = string.Join(" ", args);
                 if (!string.IsNullOrEmpty(sParm)) logger.Info("Program : Main() START : " + sParm);
 
-                // Blocks until the main form's work is done.
-                _Main.Autorun();
+                // Blocks until the main form's work is done. The message loop runs while it waits, so
+                // the work's awaits resume on this STA thread, and its error reaches the catch below.
+                var autorun = _Main.Autorun();
+                autorun.ContinueWith(task => Application.ExitThread(), TaskScheduler.FromCurrentSynchronizationContext());
+                Application.Run();
+                autorun.GetAwaiter().GetResult();
 
                 logger.Info("Program : Main() END");
             }

@@ -82,17 +82,16 @@ namespace FenreNix.Forms
                 }
 
                 // The plugin type is found by name in the assembly loaded in Autorun, so _DLL must
-                // be set before this is called. Activator.CreateInstance runs before the null
-                // check below, so a missing type surfaces as an exception that the catch returns
-                // as its message.
+                // be set before this is called. A missing type is reported before any instance is
+                // made.
                 var classS1EDocs = _DLL.GetType("s1EDocs.Autorun");
-                var objectS1EDocs = Activator.CreateInstance(classS1EDocs, xSupport);
 
                 if (classS1EDocs == null)
                 {
                     S1DocsMessageError += Environment.NewLine + "s1Docs is null";
                     return Tuple.Create(false, S1DocsMessageError);
                 }
+                var objectS1EDocs = Activator.CreateInstance(classS1EDocs, xSupport);
                 var autorunResult = Tuple.Create(false, "Undefined");
 
                 if (classS1EDocs != null)
@@ -229,7 +228,7 @@ namespace FenreNix.Forms
                     {
                         this._logger.Info("Main : Load s1EDocs.dll CATCH ERROR " + XSupportDLLCNAME + Environment.NewLine + "Message=" + ex.Message + " ");
 
-                        throw new Exception("Main : Load s1EDocs.dll CATCH ERROR {DLLPath}{System.Environment.NewLine}Message={ex.Message} ");
+                        throw new Exception($"Main : Load s1EDocs.dll CATCH ERROR {XSupportDLLCNAME}{System.Environment.NewLine}Message={ex.Message} ");
                     }
                     var autorunconfig = paramsModel.AutorunConfig.ToList();
 
@@ -253,11 +252,10 @@ namespace FenreNix.Forms
                             bool.TryParse(config.eFacturaDownloadEnabled, out var eFacturaDownloadEnabled);
                             bool.TryParse(config.eTransportEnabled, out var eTransportEnabled);
 
-                            // Exactly one of the three flags must be true for this company. XOR of
-                            // three is also true when all three are set, so true/true/true passes
-                            // this check. Failing it returns false from the whole run, so the
-                            // companies after this one are not processed either.
-                            if (!(eFacturaEnabled ^ eFacturaDownloadEnabled ^ eTransportEnabled))
+                            // Exactly one of the three flags must be true for this company.
+                            // Failing it returns false from the whole run, so the companies after
+                            // this one are not processed either.
+                            if (new[] { eFacturaEnabled, eFacturaDownloadEnabled, eTransportEnabled }.Count(enabled => enabled) != 1)
                             {
                                 _logger.Info("Main : InitializeObjects() : WARNING - un singur parametru eFacturaEnabled/eFacturaDownloadEnabled/eTransportEnabled poate fi activ la un moment dat");
                                 return false;
