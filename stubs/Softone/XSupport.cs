@@ -161,8 +161,9 @@ namespace Softone
             }
         }
 
-        // What only the embedded-form, command and module wrappers reach: those post Windows messages
-        // and cannot run here, so these are the plainest forms that let that code run.
+        // The embedded-form, command and module members: they run here (Mono's Windows Forms answers
+        // the wrappers' SendMessage calls), as the plainest forms that let that code run. A module's
+        // tables are real: see XModule.GetTable.
         public string CallWebService(string request, out string contentType)
         {
             contentType = string.Empty;
@@ -290,11 +291,26 @@ namespace Softone
 
         public ModuleState State { get; set; }
 
+        /// <summary>
+        /// The module's record of the ERP table of that name: its columns in the login's database, with
+        /// one new row that is Current. A table the database lacks is refused.
+        /// </summary>
         public XTable GetTable(string name)
         {
             if (!tables.ContainsKey(name))
             {
-                tables[name] = new XTable(new DataTable(name));
+                var columns = xSupport.GetSQLDataSet("SELECT name FROM pragma_table_info(:0)", name).CreateDataTable(true);
+                if (columns.Rows.Count == 0)
+                {
+                    throw new Interop.S1Exception("Table " + name + " does not exist");
+                }
+                var table = new DataTable(name);
+                foreach (DataRow column in columns.Rows)
+                {
+                    table.Columns.Add((string)column[0], typeof(object));
+                }
+                table.Rows.Add(table.NewRow());
+                tables[name] = new XTable(table);
             }
             return tables[name];
         }
