@@ -13,18 +13,19 @@ namespace FenreNix.Tests
         public void Initialize_makes_the_data_service_of_the_start_type_give_the_logged_in_company()
         {
             using (var service = Login())
+            using (var mainForm = new MainForm())
             {
                 var provider = new SoftoneServiceProvider();
                 provider.Set(service);
                 var xSupport = service.CommonOperations.GetXSupport();
                 var globals = new S1InitGlobals();
 
-                Assert.True(globals.Initialize(AppStartType.EXE, xSupport, provider, new MainForm()).Result);
+                Assert.True(globals.Initialize(AppStartType.EXE, xSupport, provider, mainForm).Result);
                 Assert.IsType<DataServiceEXE>(Globals.DataService());
                 Assert.Equal(1000, Globals.DataService().GetCompanyId());
                 Assert.Equal("Demo Company SRL", Globals.DataService().GetCompanyName().Result);
 
-                globals.Initialize(AppStartType.DLL, xSupport, provider, new MainForm()).Wait();
+                globals.Initialize(AppStartType.DLL, xSupport, provider, mainForm).Wait();
                 Assert.IsType<DataServiceDLL>(Globals.DataService());
                 Assert.Equal(1000, Globals.DataService().GetCompanyId());
             }
