@@ -2,6 +2,7 @@ using FenreNix.Forms;
 using FenreNix.Infrastructure;
 using FenreNix.Infrastructure.Logging;
 using System;
+using System.IO;
 using System.Linq;
 using Xunit;
 using static FenreNix.Tests.TestFolder;
@@ -50,6 +51,21 @@ namespace FenreNix.Tests
 
             Assert.Equal(mode, config.Mode);
             Assert.Equal(folder, config.FolderPath);
+        }
+
+        [Fact]
+        public void Save_writes_the_connection_to_the_settings_file_and_the_DUK_values_to_the_second_file()
+        {
+            WriteSettings(Paths + "[COMPANY]\nCompanies=1000\n");
+            File.Delete(PathOf("FenreNixParamsAuto.cfg"));
+
+            new ParamsCfgRepository(new IniFileParser(), new ConfigurationArguments(), new NLogLogger<MainForm>())
+                .Save(new ParamsModel { OnPremiseFolderPath = "/erp", Connection = "Main", User = "Admin", DeclarationType = "D406T", AutoXml = true });
+
+            Assert.Equal("/erp", Read(Settings()).OnPremiseFolderPath);
+            string auto = File.ReadAllText(PathOf("FenreNixParamsAuto.cfg"));
+            Assert.Contains("declarationtype = D406T", auto);
+            Assert.Contains("autoxml = 1", auto);
         }
 
         [Fact]

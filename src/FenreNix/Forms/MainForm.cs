@@ -170,18 +170,18 @@ namespace FenreNix.Forms
 
                     if (!createTaskSchedulerStatus)
                     {
-                        return createTaskSchedulerStatus;
+                        return !createTaskSchedulerStatus;
                     }
                     // The flag is cleared both in memory and in the TASKSCHEDULER section of the
                     // file, so the next start, for example the scheduled task itself, processes
-                    // the companies. If the save fails, false is returned and the next start
+                    // the companies. If the save fails, true is returned and the next start
                     // registers the task again.
                     this._configurationProvider.ParamsModel.CreateTaskScheduler = false;
                     var saveConfigurationMode = await this.SaveConfigurationMode(ParamsSection.TaskScheduler.ToString().ToUpper(), "CreateTaskScheduler", "false");
 
                     if (!saveConfigurationMode)
                     {
-                        return saveConfigurationMode;
+                        return !saveConfigurationMode;
                     }
                 }
                 else

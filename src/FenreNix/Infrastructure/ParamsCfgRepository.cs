@@ -46,6 +46,7 @@ namespace FenreNix.Infrastructure
             // The settings file always sits next to the executable, whatever the current working
             // directory is, so a scheduled run finds the same file as an interactive one.
             filename = Path.Combine(directory, name);
+            filenameAuto = Path.Combine(directory, "FenreNixParamsAuto.cfg");
             this.iniFileParser = iniFileParser;
             // Starts as true; GetConfiguration also sets true on every model it returns, and
             // nothing shown reads a false value from the file.
@@ -253,8 +254,7 @@ namespace FenreNix.Infrastructure
 
                 iniFileParser.WriteFile(filename, data);
 
-                // If either file cannot be written, the exception is swallowed and nothing is
-                // reported to the caller.
+                // If either file cannot be written, the exception reaches the caller.
                 if (!File.Exists(filenameAuto))
                 {
                     File.WriteAllText(filenameAuto, string.Empty);
@@ -275,6 +275,7 @@ namespace FenreNix.Infrastructure
             catch (Exception x)
             {
                 // e.g. inaccessible file due to antivirus software
+                throw;
             }
         }
 

@@ -56,12 +56,14 @@ namespace Infrastructure.Softone.Presentation
         }
 
         /// <summary>
-        /// The filter text is sent as a pointer to unmanaged memory allocated from the string.
+        /// The filter text is sent as a pointer to unmanaged memory allocated from the string, and
+        /// freed once SendMessage has returned.
         /// </summary>
         public void SearchActiveBrowser(string text)
         {
             IntPtr textText = Marshal.StringToHGlobalAuto(text);
             SendMessage((IntPtr)(int)this.Tag, WM_UPDFILTERS, IntPtr.Zero, textText);
+            Marshal.FreeHGlobal(textText);
         }
 
         /// <summary>

@@ -37,13 +37,14 @@ namespace Infrastructure.Softone.Presentation
 
         /// <summary>
         /// Fields are set one at a time in array order. A table or field name that does not exist
-        /// ends in PresentationException, and the form that was already created is not disposed.
+        /// ends in PresentationException, and the form that was already created is disposed.
         /// </summary>
         public Form CreateFormWith(string objectS1, params S1Field[] fields)
         {
+            Form form = null;
             try
             {
-                Form form = S1EmbeddedForm.CreateForm(SoftoneLib, objectS1);
+                form = S1EmbeddedForm.CreateForm(SoftoneLib, objectS1);
                 S1EmbeddedControl s1ec = ((S1EmbeddedForm)form).S1EmbeddedControl; 
                 foreach (S1Field field in fields)
                 {
@@ -61,6 +62,7 @@ namespace Infrastructure.Softone.Presentation
             }
             catch (Exception ex)
             {
+                form?.Dispose();
                 throw new PresentationException("Δεν μπορεί να δημιουργηθεί η φόρμα objectS1:" + objectS1, ex);
             }
         }
