@@ -170,7 +170,7 @@ namespace FenreNix.Forms
 
                     if (!createTaskSchedulerStatus)
                     {
-                        return !createTaskSchedulerStatus;
+                        return true;
                     }
                     // The flag is cleared both in memory and in the TASKSCHEDULER section of the
                     // file, so the next start, for example the scheduled task itself, processes
@@ -181,7 +181,7 @@ namespace FenreNix.Forms
 
                     if (!saveConfigurationMode)
                     {
-                        return !saveConfigurationMode;
+                        return true;
                     }
                 }
                 else
