@@ -350,7 +350,6 @@ namespace FenreNix.Forms
             {
                 ISoftoneInitializer softoneInitializer = new SoftoneInitializer();
                 ISoftoneConfiguration softoneConfiguration = new SoftoneConfiguration();
-                new IniFileParser();
                 var softoneLibFactory = new SoftoneLibFactory(softoneConfiguration, softoneInitializer);
                 ISoftoneServiceFactory softoneServiceFactory = new SoftoneServiceFactory(softoneLibFactory);
                 ISoftoneServiceProvider softoneServiceProvider = new SoftoneServiceProvider();
@@ -786,7 +785,7 @@ namespace FenreNix.Forms
 
                                 // The weekly trigger always recurs every week. Only the days can
                                 // be configured.
-                                WeeklyTrigger trigger = td.Triggers.Add(new WeeklyTrigger(dayOfWeekFlags, (short)1));
+                                WeeklyTrigger trigger = td.Triggers.Add(new WeeklyTrigger(dayOfWeekFlags, 1));
                                 // Set the start boundary of the trigger
                                 trigger.StartBoundary = this._configurationProvider.ParamsModel.TaskSchedulerStartDate + this._configurationProvider.ParamsModel.TaskSchedulerStartTime;
                                 // Check if the repeat task value is not empty
@@ -856,9 +855,7 @@ namespace FenreNix.Forms
             {
                 // This is the first row of COMPANY whose key equals the connected company id, with
                 // the name trimmed. The id is passed as parameter :0.
-                string comapnyName = xSupport.SQL("SELECT TOP 1 LTRIM(RTRIM(NAME)) FROM COMPANY WHERE COMPANY = :0 ",new object[] {xSupport.ConnectionInfo.CompanyId.ToString()}).ToString();
-                
-                return comapnyName;
+                return xSupport.SQL("SELECT TOP 1 LTRIM(RTRIM(NAME)) FROM COMPANY WHERE COMPANY = :0 ",new object[] {xSupport.ConnectionInfo.CompanyId.ToString()}).ToString();
             }
             catch(Exception ex)
             {

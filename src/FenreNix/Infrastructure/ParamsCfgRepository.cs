@@ -242,8 +242,7 @@ namespace FenreNix.Infrastructure
                     // below create the sections they need.
                     File.WriteAllText(filename, string.Empty);
                 }
-                var parserData = iniFileParser.ReadFile(filename);
-                IniData data = parserData;
+                IniData data = iniFileParser.ReadFile(filename);
 
                 data["PATHS"]["OnPremiseFolderPath"] = paramsModel.OnPremiseFolderPath;
                 data["PATHS"]["OnAzureFolderPath"] = paramsModel.OnAzureFolderPath;
@@ -259,8 +258,7 @@ namespace FenreNix.Infrastructure
                 {
                     File.WriteAllText(filenameAuto, string.Empty);
                 }
-                var parserDataAuto = iniFileParser.ReadFile(filenameAuto);
-                IniData dataAuto = parserDataAuto;
+                IniData dataAuto = iniFileParser.ReadFile(filenameAuto);
                 dataAuto["DUK"]["FolderPath"] = paramsModel.FolderPath;
                 dataAuto["DUK"]["declarationtype"] = paramsModel.DeclarationType;
                 // Flags are stored as "1"/"0" here, unlike the true/false text that
@@ -364,8 +362,7 @@ namespace FenreNix.Infrastructure
         {
             if (File.Exists(filename))
             {
-                var parserData = iniFileParser.ReadFile(filename);
-                IniData data = parserData;
+                IniData data = iniFileParser.ReadFile(filename);
 
                 data[section][item] = value;
 
