@@ -186,7 +186,7 @@ namespace FenreNix.Forms
                 }
                 else
                 {
-                    var XSupportDLLCNAME = string.Empty;
+                    var s1EDocsFilePath = string.Empty;
 
                     try
                     {
@@ -207,28 +207,28 @@ namespace FenreNix.Forms
 
                         // A copy of s1EDocs.dll in the application folder is used before the one
                         // in the mode-specific folder.
-                        XSupportDLLCNAME = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "s1EDocs.dll");
+                        s1EDocsFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "s1EDocs.dll");
 
-                        if (!File.Exists(XSupportDLLCNAME))
+                        if (!File.Exists(s1EDocsFilePath))
                         {
-                            XSupportDLLCNAME = Path.Combine(xSupportDLLPath, "s1EDocs.dll");
+                            s1EDocsFilePath = Path.Combine(xSupportDLLPath, "s1EDocs.dll");
                         }
 
-                        if (!File.Exists(XSupportDLLCNAME))
+                        if (!File.Exists(s1EDocsFilePath))
                         {
-                            throw new Exception("Invalid file " + XSupportDLLCNAME);
+                            throw new Exception("Invalid file " + s1EDocsFilePath);
                         }
 
                         // LoadFile loads the assembly from that exact path. The loaded assembly
                         // stays in the process and is shared by every company in the loop.
-                        _DLL = Assembly.LoadFile(XSupportDLLCNAME);
-                        this._logger.Info("Main : Load s1EDocs.dll SUCCESS: " + XSupportDLLCNAME + " " + Environment.NewLine);
+                        _DLL = Assembly.LoadFile(s1EDocsFilePath);
+                        this._logger.Info("Main : Load s1EDocs.dll SUCCESS: " + s1EDocsFilePath + " " + Environment.NewLine);
                     }
                     catch (Exception ex)
                     {
-                        this._logger.Info("Main : Load s1EDocs.dll CATCH ERROR " + XSupportDLLCNAME + Environment.NewLine + "Message=" + ex.Message + " ");
+                        this._logger.Info("Main : Load s1EDocs.dll CATCH ERROR " + s1EDocsFilePath + Environment.NewLine + "Message=" + ex.Message + " ");
 
-                        throw new Exception($"Main : Load s1EDocs.dll CATCH ERROR {XSupportDLLCNAME}{System.Environment.NewLine}Message={ex.Message} ");
+                        throw new Exception($"Main : Load s1EDocs.dll CATCH ERROR {s1EDocsFilePath}{System.Environment.NewLine}Message={ex.Message} ");
                     }
                     var autorunconfig = paramsModel.AutorunConfig.ToList();
 
@@ -582,7 +582,7 @@ namespace FenreNix.Forms
                             // Get the first part of the value
                             var taskSchedulerRepeatTaskEveryV1 = valueParts[0];
                             // Parse the first part as an integer
-                            var success = int.TryParse(taskSchedulerRepeatTaskEveryV1.ToString(), out var isValueValid);
+                            var success = int.TryParse(taskSchedulerRepeatTaskEveryV1.ToString(), out var repeatTaskEveryValue);
 
                             // Check if the parsing was successful
                             if (!success)
@@ -637,7 +637,7 @@ namespace FenreNix.Forms
                             // Get the first part of the value
                             var taskSchedulerRepeatTaskForDuration1 = valueParts[0];
                             // Parse the first part as an integer
-                            var isValueValid = int.TryParse(taskSchedulerRepeatTaskForDuration1.ToString(), out var isValueValidV);
+                            var isValueValid = int.TryParse(taskSchedulerRepeatTaskForDuration1.ToString(), out var repeatTaskForDurationValue);
                             // Check if the parsing was successful
 
                             if (!isValueValid)

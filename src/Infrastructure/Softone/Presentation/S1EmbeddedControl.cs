@@ -61,9 +61,9 @@ namespace Infrastructure.Softone.Presentation
         /// </summary>
         public void SearchActiveBrowser(string text)
         {
-            IntPtr textText = Marshal.StringToHGlobalAuto(text);
-            SendMessage((IntPtr)(int)this.Tag, WM_UPDFILTERS, IntPtr.Zero, textText);
-            Marshal.FreeHGlobal(textText);
+            IntPtr textPointer = Marshal.StringToHGlobalAuto(text);
+            SendMessage((IntPtr)(int)this.Tag, WM_UPDFILTERS, IntPtr.Zero, textPointer);
+            Marshal.FreeHGlobal(textPointer);
         }
 
         /// <summary>
